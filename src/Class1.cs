@@ -34,9 +34,9 @@ namespace WindowsFormsApplication1
         private List<string> listCode = new List<string>();
         #endregion
         /// <summary>
-        /// 基金请求链接
+        /// 基金请求链接，环境变量FUND_URL可改
         /// </summary>
-        string Url = "https://api.doctorxiong.club/v1/fund?code=";
+        string Url = Environment.GetEnvironmentVariable("FUND_URL") ?? "https://api.doctorxiong.club/v1/fund?code=";
         /// <summary>
         /// Codes are read before InitializeComponent because the file decides whether the form
         /// stays open, and changeSize below sizes the window from the code count.
@@ -53,6 +53,7 @@ namespace WindowsFormsApplication1
             {
                 MessageBox.Show("请在D盘根目录下创建一个名为code的txt文档，然后把基金代码写入，每行一个");
                 this.Close();
+                return;
             }
             this.timer1.Interval = flashTime;
             // The designer code does not attach Tick, so this is the only subscription. Adding
@@ -319,6 +320,10 @@ namespace WindowsFormsApplication1
         /// </summary>
         private string Chapter = string.Empty;
         /// <summary>
+        /// 站点根地址（以/结尾），环境变量NOVEL_URL可改
+        /// </summary>
+        private string SiteUrl = Environment.GetEnvironmentVariable("NOVEL_URL") ?? "http://www.xdingdiann.com/";
+        /// <summary>
         /// The dd entries of the chapter list. Their order matches the combo items, so a combo
         /// index is also an index here.
         /// </summary>
@@ -361,7 +366,7 @@ namespace WindowsFormsApplication1
             index = fmChapter.SelectedIndex;
             // The chapter link is the href of the dd's last child, taken as relative to the site
             // root.
-            var hrefUrl = "http://www.xdingdiann.com/" + nodes[index].LastChild.Attributes["href"].Value;
+            var hrefUrl = SiteUrl + nodes[index].LastChild.Attributes["href"].Value;
             var chapterContentHtml = GatherChapterContent(hrefUrl);
             var doc11 = LoadHtmlDoc(chapterContentHtml);
             var contentNodes = doc11.DocumentNode.SelectNodes("//*[@id='content']");
@@ -384,7 +389,7 @@ namespace WindowsFormsApplication1
             ServicePointManager.SecurityProtocol = SecurityProtocolType.Tls12;
             try
             {
-                str = Encoding.UTF8.GetString(myWebClient.DownloadData("http://www.xdingdiann.com/ddk150706/"));
+                str = Encoding.UTF8.GetString(myWebClient.DownloadData(SiteUrl + "ddk150706/"));
             }
             catch (Exception exception)
             {

@@ -44,6 +44,7 @@ namespace WindowsFormsApplication1
         /// <param name="e"></param>
         private void button2_Click(object sender, EventArgs e)
         {
+            GetHtml(new List<string> { fmUrl.Text.Trim() });
         }
         /// <summary>
         /// 设置代理

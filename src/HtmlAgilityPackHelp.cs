@@ -202,7 +202,7 @@ namespace WindowsFormsApplication1
                     #endregion
 
                     //找到放到列表中
-                    nodeList.Add(hNode);
+                    nodeList.Add(currentNode);
                 }
                 else
                 {
