@@ -41,7 +41,7 @@ namespace WindowsFormsApplication1.Tests
         public void J2_NoCodeFileShowsTheMessageAndEndsWithoutFetching()
         {
             Environment.SetEnvironmentVariable("FUND_URL", Dead);
-            var messages = Messages(() => Call(typeof(FormGatherJJ).Assembly.GetType("WindowsFormsApplication1.Program"), "Main", new object[] { new string[0] }));
+            var messages = Messages(() => RunMain());
             Assert.Equal(new[] { "请在D盘根目录下创建一个名为code的txt文档，然后把基金代码写入，每行一个" }, messages);
         }
 

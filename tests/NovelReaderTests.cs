@@ -18,7 +18,7 @@ namespace WindowsFormsApplication1.Tests
                 Assert.Equal(new object[] { "第一章 山村少年", "第二章 初入宗门", "第三章 夜半钟声" }, Field<ComboBox>(form, "fmChapter").Items.Cast<object>());
             }
             Environment.SetEnvironmentVariable("NOVEL_URL", Dead);
-            var messages = Messages(() => Call(typeof(FormGatherXS).Assembly.GetType("WindowsFormsApplication1.Program"), "Main", new object[] { new[] { "FormGatherXS" } }));
+            var messages = Messages(() => RunMain("FormGatherXS"));
             Assert.Equal(2, messages.Count);
             Assert.StartsWith("采集过程中出现异常，异常原因：", messages[0]);
             Assert.Equal("获取失败", messages[1]);

@@ -140,6 +140,14 @@ namespace WindowsFormsApplication1.Tests
             }
         }
 
+        /// <summary>
+        /// Starts the program as its command line would.
+        /// </summary>
+        protected static void RunMain(params string[] args)
+        {
+            Call(typeof(FormGatherJJ).Assembly.GetType("WindowsFormsApplication1.Program"), "Main", new object[] { args });
+        }
+
         protected static T Field<T>(object target, string name)
         {
             return (T)target.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(target);
