@@ -159,6 +159,7 @@ namespace WindowsFormsApplication1
             {
                 result.Add(line.ToString());
             }
+            streamReader.Close();
             return result;
         }
         #endregion
@@ -344,6 +345,13 @@ namespace WindowsFormsApplication1
             }
             var doc11 = LoadHtmlDoc(Chapter);
             nodes = doc11.DocumentNode.SelectNodes("//*[@id='list']/dl/dd");
+            // A page without the chapter list, e.g. an error page, fails the same way.
+            if (nodes == null)
+            {
+                MessageBox.Show("获取失败");
+                this.Close();
+                return;
+            }
             List<string> titles = nodes.Select(c => c.InnerText).ToList();//取结点个所有内容
             foreach (var item in titles)
             {
@@ -368,8 +376,18 @@ namespace WindowsFormsApplication1
             // root.
             var hrefUrl = SiteUrl + nodes[index].LastChild.Attributes["href"].Value;
             var chapterContentHtml = GatherChapterContent(hrefUrl);
+            // A failed download has shown its message already.
+            if (string.IsNullOrEmpty(chapterContentHtml))
+            {
+                return;
+            }
             var doc11 = LoadHtmlDoc(chapterContentHtml);
             var contentNodes = doc11.DocumentNode.SelectNodes("//*[@id='content']");
+            if (contentNodes == null)
+            {
+                MessageBox.Show("获取失败");
+                return;
+            }
             richTextBox1.Text = contentNodes[0].InnerText;
             // Caret moved to the start so each new chapter shows from its top.
             richTextBox1.SelectionStart = 0;

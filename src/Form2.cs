@@ -141,25 +141,29 @@ namespace WindowsFormsApplication1
             // Option 38 is INTERNET_OPTION_PROXY. With a zero handle, wininet applies it to the
             // whole process, which includes the embedded browser.
             bool iReturn = InternetSetOption(IntPtr.Zero, 38, intptrStruct, Marshal.SizeOf(struct_IPI));
+            Marshal.FreeHGlobal(struct_IPI.proxy);
+            Marshal.FreeHGlobal(struct_IPI.proxyBypass);
+            Marshal.FreeCoTaskMem(intptrStruct);
         }
 
         /// <param name="urls"></param>
         public void GetHtml(List<string> urls)
         {
-            this.browser.Navigated += new WebBrowserNavigatedEventHandler(browser_Navigated);
+            this.browser.DocumentCompleted += new WebBrowserDocumentCompletedEventHandler(browser_DocumentCompleted);
             foreach (string url in urls)
             {
                 // The flag is reset before each navigation. Otherwise the loop below would exit at
                 // once with the previous page's HTML.
                 this.loading = true;
                 this.browser.Navigate(url);
-                // This spins the message pump until browser_Navigated clears the flag. Without
-                // DoEvents the event could never fire on this thread, and the loop would hang.
+                // This spins the message pump until browser_DocumentCompleted clears the flag.
+                // Without DoEvents the event could never fire on this thread, and the loop would
+                // hang.
                 while (this.loading)
                 {
                     System.Windows.Forms.Application.DoEvents();
                 }
-                // GatherInfo receives whatever DocumentText held when Navigated fired.
+                // GatherInfo receives the DocumentText of the loaded page.
                 this.GatherInfo(this.html, url);
             }
         }
@@ -169,10 +173,10 @@ namespace WindowsFormsApplication1
 
         WebBrowser browser = new WebBrowser();
 
-        private void browser_Navigated(Object sender, WebBrowserNavigatedEventArgs e)
+        private void browser_DocumentCompleted(Object sender, WebBrowserDocumentCompletedEventArgs e)
         {
-            // This runs on the UI thread during DoEvents. It is the only place that ends the wait
-            // in GetHtml.
+            // This runs on the UI thread during DoEvents, once the page has loaded. It is the
+            // only place that ends the wait in GetHtml.
             this.html = this.browser.DocumentText;
             this.loading = false;
         }
@@ -215,7 +219,7 @@ namespace WindowsFormsApplication1
                     // category name.
                     if (i == categ2.Count())
                     {
-                        categResult = GetObjectByJson<CategoryName>("{\"name\":" + names);
+                        categResult = GetObjectByJson<CategoryName>((i == 1 ? "" : "{\"name\":") + names);
                     }
                     i++;
                 }
@@ -345,9 +349,8 @@ namespace WindowsFormsApplication1
                 try
                 {
                     byte[] result = service.DownloadData(urlPath);
-                    // Encoding.Default is the machine's ANSI code page. Pages served in another
-                    // charset may decode with wrong characters.
-                    htmlContent = Encoding.Default.GetString(result);
+                    // Pages are decoded as UTF-8, as the program's other downloads are.
+                    htmlContent = Encoding.UTF8.GetString(result);
                     exptionTips = null;
                     break;
                 }
@@ -450,10 +453,13 @@ namespace WindowsFormsApplication1
             protected override WebRequest GetWebRequest(Uri address)
             {
                 var request = (HttpWebRequest)base.GetWebRequest(address);
+                // Connections are pooled per local address, so a kept-alive connection from
+                // another address is not reused.
+                request.ConnectionGroupName = this.ipAddress.ToString();
                 ServicePoint servicePoint = request.ServicePoint;
-                // The delegate is added to the ServicePoint, which is shared by all requests to
-                // the same host. Each request adds another handler.
-                servicePoint.BindIPEndPointDelegate +=
+                // The ServicePoint is shared by all requests to the same host: the delegate is
+                // set, not added, so each new connection binds the current client's address.
+                servicePoint.BindIPEndPointDelegate =
                         delegate (ServicePoint sPoint, IPEndPoint remoteEndPoint, int retryCount)
                         {
                             // Port 0 lets the OS pick an ephemeral local port. Only the source

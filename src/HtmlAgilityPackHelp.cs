@@ -77,11 +77,11 @@ namespace WindowsFormsApplication1
             Image image = null;
             if (bytes == null)
                 return image;
-            using (System.IO.MemoryStream ms = new System.IO.MemoryStream(bytes))
-            {
-                ms.Write(bytes, 0, bytes.Length);
-                image = Image.FromStream(ms, true);//重点
-            }
+            // The stream is left open: the image reads from it for as long as the image lives.
+            System.IO.MemoryStream ms = new System.IO.MemoryStream(bytes);
+            ms.Write(bytes, 0, bytes.Length);
+            ms.Position = 0;
+            image = Image.FromStream(ms, true);//重点
             return image;
         }
 

@@ -2,8 +2,6 @@ using System.Drawing;
 using System.Drawing.Imaging;
 using System.IO;
 using System.Linq;
-using System.Net;
-using System.Threading;
 using Xunit;
 
 namespace WindowsFormsApplication1.Tests
@@ -15,23 +13,8 @@ namespace WindowsFormsApplication1.Tests
         [Fact]
         public void J14_PostDownloadAndLoad()
         {
-            using (var listener = new HttpListener())
-            {
-                string url = "http://127.0.0.1:" + StubServer.FreePort() + "/";
-                listener.Prefixes.Add(url);
-                listener.Start();
-                var echo = new Thread(() =>
-                {
-                    var context = listener.GetContext();
-                    string body = context.Request.HttpMethod + " " + context.Request.ContentType + " " + new StreamReader(context.Request.InputStream).ReadToEnd();
-                    byte[] bytes = System.Text.Encoding.UTF8.GetBytes(body);
-                    context.Response.OutputStream.Write(bytes, 0, bytes.Length);
-                    context.Response.Close();
-                });
-                echo.Start();
-                Assert.Equal("POST application/x-www-form-urlencoded a=1&b=中", new HtmlAgilityPackHelp().WebMethodPostData(url, "a=1&b=中"));
-                echo.Join();
-            }
+            Serve(1, request => request.HttpMethod + " " + request.ContentType + " " + new StreamReader(request.InputStream).ReadToEnd(),
+                url => Assert.Equal("POST application/x-www-form-urlencoded a=1&b=中", new HtmlAgilityPackHelp().WebMethodPostData(url, "a=1&b=中")));
             Assert.Null(HtmlAgilityPackHelp.DownloadData(Stub.Root + "missing.html"));
             Assert.Equal(3, HtmlAgilityPackHelp.LoadHtmlUrl(Stub.Root + "ddk150706/").DocumentNode.SelectNodes("//*[@id='list']/dl/dd").Count);
         }

@@ -1,6 +1,7 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
 using System.Net;
 using System.Windows.Forms;
 using Microsoft.Win32;
@@ -62,6 +63,10 @@ namespace WindowsFormsApplication1.Tests
         {
             Assert.Contains("夜半钟声", Form2.DownloadFile(Stub.Root + "ddk150706/3.html", IPAddress.Loopback));
             Assert.Equal("下载地址为空", Form2.DownloadFile("", IPAddress.Loopback));
+            // Each client goes out from its own local address, also to a host another one reached.
+            string[] locals = { "127.0.0.2", "127.0.0.3", "127.0.0.2" };
+            Serve(locals.Length, request => request.RemoteEndPoint.Address.ToString(),
+                url => Assert.Equal(locals, locals.Select(ip => Form2.DownloadFile(url, IPAddress.Parse(ip))).ToArray()));
             Assert.Null(Form2.DownloadData(Stub.Root + "missing.html"));
             Assert.Contains("夜半钟声", System.Text.Encoding.UTF8.GetString(Form2.DownloadData(Stub.Root + "ddk150706/3.html")));
             Assert.Throws<WebException>(() => Form2.DownloadData(Dead));

@@ -148,6 +148,33 @@ namespace WindowsFormsApplication1.Tests
             Call(typeof(FormGatherJJ).Assembly.GetType("WindowsFormsApplication1.Program"), "Main", new object[] { args });
         }
 
+        /// <summary>
+        /// Answers count requests on a free port of 127.0.0.1 with answer's text while use runs
+        /// with the port's address.
+        /// </summary>
+        protected static void Serve(int count, Func<HttpListenerRequest, string> answer, Action<string> use)
+        {
+            using (var listener = new HttpListener())
+            {
+                string url = "http://127.0.0.1:" + StubServer.FreePort() + "/";
+                listener.Prefixes.Add(url);
+                listener.Start();
+                var thread = new System.Threading.Thread(() =>
+                {
+                    for (int i = 0; i < count; i++)
+                    {
+                        var context = listener.GetContext();
+                        byte[] bytes = System.Text.Encoding.UTF8.GetBytes(answer(context.Request));
+                        context.Response.OutputStream.Write(bytes, 0, bytes.Length);
+                        context.Response.Close();
+                    }
+                });
+                thread.Start();
+                use(url);
+                thread.Join();
+            }
+        }
+
         protected static T Field<T>(object target, string name)
         {
             return (T)target.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(target);
