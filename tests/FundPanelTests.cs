@@ -24,7 +24,7 @@ namespace WindowsFormsApplication1.Tests
         }
 
         [Fact]
-        public void J1_CodesInTheFileGiveOneRowEachInThatOrder()
+        public void CodesInTheFileGiveOneRowEachInThatOrder()
         {
             using (var form = Open("110022", "000001"))
             {
@@ -38,7 +38,7 @@ namespace WindowsFormsApplication1.Tests
         }
 
         [Fact]
-        public void J2_NoCodeFileShowsTheMessageAndEndsWithoutFetching()
+        public void NoCodeFileShowsTheMessageAndEndsWithoutFetching()
         {
             Environment.SetEnvironmentVariable("FUND_URL", Dead);
             var messages = Messages(() => RunMain());
@@ -46,7 +46,7 @@ namespace WindowsFormsApplication1.Tests
         }
 
         [Fact]
-        public void J3_AFailedFetchShowsTheErrorAndKeepsTheRows()
+        public void AFailedFetchShowsTheErrorAndKeepsTheRows()
         {
             FormGatherJJ form;
             using (var server = new StubServer())
@@ -63,7 +63,7 @@ namespace WindowsFormsApplication1.Tests
         }
 
         [Fact]
-        public void J4_LeftDragMovesTheWindowAndDoubleClickClosesIt()
+        public void LeftDragMovesTheWindowAndDoubleClickClosesIt()
         {
             var form = Open("000001");
             form.Show();

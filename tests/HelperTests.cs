@@ -11,7 +11,7 @@ namespace WindowsFormsApplication1.Tests
         public HelperTests(StubServer stub) : base(stub) { }
 
         [Fact]
-        public void J14_PostDownloadAndLoad()
+        public void PostDownloadAndLoad()
         {
             Serve(1, request => request.HttpMethod + " " + request.ContentType + " " + new StreamReader(request.InputStream).ReadToEnd(),
                 url => Assert.Equal("POST application/x-www-form-urlencoded a=1&b=中", new HtmlAgilityPackHelp().WebMethodPostData(url, "a=1&b=中")));
@@ -20,7 +20,7 @@ namespace WindowsFormsApplication1.Tests
         }
 
         [Fact]
-        public void J14_ImageFromBytes()
+        public void ImageFromBytes()
         {
             using (var stream = new MemoryStream())
             {
@@ -31,7 +31,7 @@ namespace WindowsFormsApplication1.Tests
         }
 
         [Fact]
-        public void J14_FindHtmlNodeAndAttributeNames()
+        public void FindHtmlNodeAndAttributeNames()
         {
             var doc = HtmlAgilityPackHelp.LoadHtmlDoc("<div><SPAN id='x'><span id='inner'></span></SPAN><p><span class='skip'></span><span id='y'></span></p></div>");
             Assert.Equal(new[] { "x", "y" }, HtmlAgilityPackHelp.FindHtmlNode(doc, "span", "style| Class").Select(n => n.Id));

@@ -12,7 +12,7 @@ namespace WindowsFormsApplication1.Tests
         public NovelReaderTests(StubServer stub) : base(stub) { }
 
         [Fact]
-        public void J5_ChapterTitlesFillTheDropDown_NoSiteClosesTheReader()
+        public void ChapterTitlesFillTheDropDown_NoSiteClosesTheReader()
         {
             using (var form = new FormGatherXS())
             {
@@ -35,7 +35,7 @@ namespace WindowsFormsApplication1.Tests
         }
 
         [Fact]
-        public void J6_GetShowsThePickedChapter_NothingPickedChangesNothing_FailuresAreShown()
+        public void GetShowsThePickedChapter_NothingPickedChangesNothing_FailuresAreShown()
         {
             using (var form = new FormGatherXS())
             {
@@ -65,7 +65,7 @@ namespace WindowsFormsApplication1.Tests
         }
 
         [Fact]
-        public void J7_DoubleClickAppendsTheBookmarkAndCloses()
+        public void DoubleClickAppendsTheBookmarkAndCloses()
         {
             const string path = @"C:\Users\admin\Desktop\文件总集\日常\其他\write.txt";
             Directory.CreateDirectory(@"C:\Users\admin\Desktop\文件总集\日常\其他");

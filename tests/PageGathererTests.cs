@@ -14,7 +14,7 @@ namespace WindowsFormsApplication1.Tests
         public PageGathererTests(StubServer stub) : base(stub) { }
 
         [Fact]
-        public void J8_OpeningWritesTheIE11EmulationValue()
+        public void OpeningWritesTheIE11EmulationValue()
         {
             using (new Form2())
             {
@@ -24,7 +24,7 @@ namespace WindowsFormsApplication1.Tests
         }
 
         [Fact]
-        public void J9_ProxyButtonShowsSumAndLastIncrement_BlankThrows()
+        public void ProxyButtonShowsSumAndLastIncrement_BlankThrows()
         {
             using (var form = new Form2())
             {
@@ -37,7 +37,7 @@ namespace WindowsFormsApplication1.Tests
         }
 
         [Fact]
-        public void J11_GatherInfoParsesAnItemPage_WithoutRunParamsThrows()
+        public void GatherInfoParsesAnItemPage_WithoutRunParamsThrows()
         {
             const string page = "<html><script> window.runParams = {data:{"
                 + "\"breadCrumbPathList\":[{\"name\":\"Home\"},{\"name\":\"Phones\"}],\"crossLinkGroupList\":[],"
@@ -59,7 +59,7 @@ namespace WindowsFormsApplication1.Tests
         }
 
         [Fact]
-        public void J13_DownloadAndJsonHelpers()
+        public void DownloadAndJsonHelpers()
         {
             Assert.Contains("夜半钟声", Form2.DownloadFile(Stub.Root + "ddk150706/3.html", IPAddress.Loopback));
             Assert.Equal("下载地址为空", Form2.DownloadFile("", IPAddress.Loopback));
