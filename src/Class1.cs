@@ -343,8 +343,8 @@ namespace WindowsFormsApplication1
                 this.Close();
                 return;
             }
-            var doc11 = LoadHtmlDoc(Chapter);
-            nodes = doc11.DocumentNode.SelectNodes("//*[@id='list']/dl/dd");
+            var doc = LoadHtmlDoc(Chapter);
+            nodes = doc.DocumentNode.SelectNodes("//*[@id='list']/dl/dd");
             // A page without the chapter list, e.g. an error page, fails the same way.
             if (nodes == null)
             {
@@ -381,8 +381,8 @@ namespace WindowsFormsApplication1
             {
                 return;
             }
-            var doc11 = LoadHtmlDoc(chapterContentHtml);
-            var contentNodes = doc11.DocumentNode.SelectNodes("//*[@id='content']");
+            var doc = LoadHtmlDoc(chapterContentHtml);
+            var contentNodes = doc.DocumentNode.SelectNodes("//*[@id='content']");
             if (contentNodes == null)
             {
                 MessageBox.Show("获取失败");

@@ -91,9 +91,9 @@ namespace WindowsFormsApplication1
 
                 var htmlResult = "";
                 System.Windows.Forms.HtmlDocument doc = webGather.Document;
-                HtmlElementCollection htEment = doc.All;//构造网页元素的集合
+                HtmlElementCollection elements = doc.All;//构造网页元素的集合
 
-                foreach (HtmlElement vElement in htEment)
+                foreach (HtmlElement vElement in elements)
                 {
                     var sClassName = vElement.GetAttribute("className");
                     if (!string.IsNullOrEmpty(sClassName))
@@ -195,18 +195,18 @@ namespace WindowsFormsApplication1
             {
 
                 // The embedded runParams script is cut out as raw text. If the marker is missing,
-                // tota has one element and tota[1] throws IndexOutOfRangeException.
-                string[] tota = htmlContent.Split(new string[] { " window.runParams = {" }, StringSplitOptions.RemoveEmptyEntries);
-                // totb[0] holds everything between runParams and the GaData script. Every module
-                // below is searched only inside this slice.
-                string[] totb = tota[1].Split(new string[] { "var GaData =" }, StringSplitOptions.RemoveEmptyEntries);
+                // runParams1 has one element and runParams1[1] throws IndexOutOfRangeException.
+                string[] runParams1 = htmlContent.Split(new string[] { " window.runParams = {" }, StringSplitOptions.RemoveEmptyEntries);
+                // runParams2[0] holds everything between runParams and the GaData script. Every
+                // module below is searched only inside this slice.
+                string[] runParams2 = runParams1[1].Split(new string[] { "var GaData =" }, StringSplitOptions.RemoveEmptyEntries);
 
-                string[] logistics1 = totb[0].Split(new string[] { "\"freightItemModule\":" }, StringSplitOptions.RemoveEmptyEntries);
+                string[] logistics1 = runParams2[0].Split(new string[] { "\"freightItemModule\":" }, StringSplitOptions.RemoveEmptyEntries);
                 // Each module is taken as the text between its key and the key that follows it.
                 // The slice is valid JSON only while the page keeps that key order.
                 string[] logistics2 = logistics1[1].Split(new string[] { ",\"groupShareModule" }, StringSplitOptions.RemoveEmptyEntries);
-                var logisticsResult = GetObjectByJson<LogIsName>(logistics2[0]);
-                string[] categ = totb[0].Split(new string[] { "\"breadCrumbPathList\":[" }, StringSplitOptions.RemoveEmptyEntries);
+                var logisticsResult = GetObjectByJson<LogisName>(logistics2[0]);
+                string[] categ = runParams2[0].Split(new string[] { "\"breadCrumbPathList\":[" }, StringSplitOptions.RemoveEmptyEntries);
                 string[] categ1 = categ[1].Split(new string[] { "],\"crossLinkGroupList" }, StringSplitOptions.RemoveEmptyEntries);
                 // Splitting on the separator strips `,{"name":` from every entry after the first.
                 // That prefix is put back before parsing.
@@ -224,47 +224,47 @@ namespace WindowsFormsApplication1
                     i++;
                 }
 
-                string[] mainImgurl1 = totb[0].Split(new string[] { "\"imageModule\":" }, StringSplitOptions.RemoveEmptyEntries);
+                string[] mainImgurl1 = runParams2[0].Split(new string[] { "\"imageModule\":" }, StringSplitOptions.RemoveEmptyEntries);
                 string[] mainImgurl2 = mainImgurl1[1].Split(new string[] { ",\"middleBannerModule" }, StringSplitOptions.RemoveEmptyEntries);
-                var shopInfoResult = GetObjectByJson<MainImg>(mainImgurl2[0]);
+                var mainImgResult = GetObjectByJson<MainImg>(mainImgurl2[0]);
 
-                string[] price1 = totb[0].Split(new string[] { "\"priceModule\":" }, StringSplitOptions.RemoveEmptyEntries);
+                string[] price1 = runParams2[0].Split(new string[] { "\"priceModule\":" }, StringSplitOptions.RemoveEmptyEntries);
                 string[] price2 = price1[1].Split(new string[] { ",\"quantityModule" }, StringSplitOptions.RemoveEmptyEntries);
                 var singlePriceResult = GetObjectByJson<Unit>(price2[0]);
 
 
 
 
-                string[] wookImgurl1 = totb[0].Split(new string[] { "\"storeModule\":" }, StringSplitOptions.RemoveEmptyEntries);
-                string[] wookImgurl2 = wookImgurl1[1].Split(new string[] { ",\"titleModule" }, StringSplitOptions.RemoveEmptyEntries);
-                var wookInfoResult = GetObjectByJson<ItemCodeAndShopCode>(wookImgurl2[0]);
+                string[] shopInfo1 = runParams2[0].Split(new string[] { "\"storeModule\":" }, StringSplitOptions.RemoveEmptyEntries);
+                string[] shopInfo2 = shopInfo1[1].Split(new string[] { ",\"titleModule" }, StringSplitOptions.RemoveEmptyEntries);
+                var shopInfoResult = GetObjectByJson<ItemCodeAndShopCode>(shopInfo2[0]);
 
-                string[] downManImg1 = totb[0].Split(new string[] { "\"skuPropertyValues\":[" }, StringSplitOptions.RemoveEmptyEntries);
-                string[] downManImg2 = downManImg1[1].Split(new string[] { "]}],\"skuPriceList" }, StringSplitOptions.RemoveEmptyEntries);
+                string[] skuImg1 = runParams2[0].Split(new string[] { "\"skuPropertyValues\":[" }, StringSplitOptions.RemoveEmptyEntries);
+                string[] skuImg2 = skuImg1[1].Split(new string[] { "]}],\"skuPriceList" }, StringSplitOptions.RemoveEmptyEntries);
                 // The first entry already starts with '{' because the split above cut just after
                 // '['. Later entries lost their opening text to this separator and have it
                 // restored below.
-                string[] downManImg3 = downManImg2[0].Split(new string[] { ",{\"propertyValueDefinitionName\":" }, StringSplitOptions.RemoveEmptyEntries);
+                string[] skuImg3 = skuImg2[0].Split(new string[] { ",{\"propertyValueDefinitionName\":" }, StringSplitOptions.RemoveEmptyEntries);
                 var j = 0;
-                var downManImgList = new SingleGoodsImage();
-                foreach (string mans in downManImg3)
+                var skuImgList = new SingleGoodsImage();
+                foreach (string imgs in skuImg3)
                 {
-                    // Each pass overwrites downManImgList, so only the final variant's image is
+                    // Each pass overwrites skuImgList, so only the final variant's image is
                     // kept.
                     if (j == 0)
                     {
 
-                        downManImgList = GetObjectByJson<SingleGoodsImage>(mans);
+                        skuImgList = GetObjectByJson<SingleGoodsImage>(imgs);
                         j++;
                     }
                     else
                     {
-                        downManImgList = GetObjectByJson<SingleGoodsImage>("{\"propertyValueDefinitionName\":" + mans);
+                        skuImgList = GetObjectByJson<SingleGoodsImage>("{\"propertyValueDefinitionName\":" + imgs);
                     }
                 }
 
 
-                string[] saleAtr1 = totb[0].Split(new string[] { "\"skuPriceList\":[" }, StringSplitOptions.RemoveEmptyEntries);
+                string[] saleAtr1 = runParams2[0].Split(new string[] { "\"skuPriceList\":[" }, StringSplitOptions.RemoveEmptyEntries);
                 string[] saleAtr2 = saleAtr1[1].Split(new string[] { "],\"warrantyDetailJson" }, StringSplitOptions.RemoveEmptyEntries);
                 // The same prefix-restoring rule applies to the price list. After the loop,
                 // saleAtrList holds only the last SKU.
@@ -285,9 +285,9 @@ namespace WindowsFormsApplication1
                     }
                 }
 
-                string[] subtradeImg1 = totb[0].Split(new string[] { "\"titleModule\":" }, StringSplitOptions.RemoveEmptyEntries);
-                string[] subtradeImg2 = subtradeImg1[1].Split(new string[] { ",\"webEnv" }, StringSplitOptions.RemoveEmptyEntries);
-                var subtradeResult = GetObjectByJson<TradeAndSubject>(subtradeImg2[0]);
+                string[] subtrade1 = runParams2[0].Split(new string[] { "\"titleModule\":" }, StringSplitOptions.RemoveEmptyEntries);
+                string[] subtrade2 = subtrade1[1].Split(new string[] { ",\"webEnv" }, StringSplitOptions.RemoveEmptyEntries);
+                var subtradeResult = GetObjectByJson<TradeAndSubject>(subtrade2[0]);
             }
             else
             {
@@ -335,11 +335,11 @@ namespace WindowsFormsApplication1
         /// <returns></returns>
         public static string DownloadFile(string urlPath, IPAddress ipAddress)
         {
-            string exptionTips = null;
+            string exceptionTips = null;
             string htmlContent = string.Empty;
             if (string.IsNullOrEmpty(urlPath))
             {
-                return exptionTips = "下载地址为空";
+                return exceptionTips = "下载地址为空";
             }
             MyWebClient service = new MyWebClient(ipAddress);
             // The download is tried up to three times with a 500 ms pause between tries. Only
@@ -351,12 +351,12 @@ namespace WindowsFormsApplication1
                     byte[] result = service.DownloadData(urlPath);
                     // Pages are decoded as UTF-8, as the program's other downloads are.
                     htmlContent = Encoding.UTF8.GetString(result);
-                    exptionTips = null;
+                    exceptionTips = null;
                     break;
                 }
                 catch (WebException ex)
                 {
-                    exptionTips = string.Format("下载文件失败,地址:{0},原因:{1}", urlPath, ex.Message);
+                    exceptionTips = string.Format("下载文件失败,地址:{0},原因:{1}", urlPath, ex.Message);
                     Thread.Sleep(500);
                 }
             }
@@ -516,7 +516,7 @@ namespace WindowsFormsApplication1
             var featureControlRegKey = @"HKEY_CURRENT_USER\Software\Microsoft\Internet Explorer\Main\FeatureControl\";
 
             Registry.SetValue(featureControlRegKey + "FEATURE_BROWSER_EMULATION",
-                fileName, GeoEmulationModee(ieVersion), RegistryValueKind.DWord);
+                fileName, GetEmulationMode(ieVersion), RegistryValueKind.DWord);
 
             // enable the features which are "On" for the full Internet Explorer browser
             Registry.SetValue(featureControlRegKey + "FEATURE_ENABLE_CLIPCHILDREN_OPTIMIZATION",
@@ -560,7 +560,7 @@ namespace WindowsFormsApplication1
         /// </summary>
         /// <param name="browserVersion"></param>
         /// <returns></returns>
-        static UInt32 GeoEmulationModee(int browserVersion)
+        static UInt32 GetEmulationMode(int browserVersion)
         {
             // Any version outside 7 to 11 falls back to IE11 mode (11000).
             var mode = 11000; // Internet Explorer 11. Webpages containing standards-based !DOCTYPE directives are displayed in IE11 Standards mode. 
@@ -626,7 +626,7 @@ namespace WindowsFormsApplication1
             public string name { get; set; }
         }
 
-        public class LogIsName
+        public class LogisName
         {
             public string company { get; set; }
 
