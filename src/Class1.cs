@@ -82,7 +82,7 @@ namespace WindowsFormsApplication1
             ServicePointManager.SecurityProtocol = SecurityProtocolType.Tls12;
             // Codes are joined by commas into one query value, e.g. codes 000001 and 110022 give
             // "code=000001,110022".
-            var requestCode = Url + string.Join(",", listCode.ToArray<string>());
+            var requestCode = Url + string.Join(",", listCode);
             try
             {
                 str = Encoding.UTF8.GetString(myWebClient.DownloadData(requestCode));
@@ -118,8 +118,7 @@ namespace WindowsFormsApplication1
             {
                 // The message box is modal. On a timer refresh the timer stays stopped until the
                 // box is dismissed, so errors do not stack up.
-                string text = "采集过程中出现异常，异常原因：" + exception.Message;
-                MessageBox.Show(text);
+                MessageBox.Show("采集过程中出现异常，异常原因：" + exception.Message);
             }
             finally
             {
@@ -157,7 +156,7 @@ namespace WindowsFormsApplication1
                         //获取文件流
             while ((line = streamReader.ReadLine()) != null)
             {
-                result.Add(line.ToString());
+                result.Add(line);
             }
             streamReader.Close();
             return result;
@@ -233,8 +232,7 @@ namespace WindowsFormsApplication1
                 int currentY = e.Y + this.Location.Y - mouseY;
                 int changeX = originX + currentX;
                 int changeY = originY + currentY;
-                Point p = new Point(changeX, changeY);
-                this.Location = p;
+                this.Location = new Point(changeX, changeY);
             }
         }
 
@@ -411,8 +409,7 @@ namespace WindowsFormsApplication1
             }
             catch (Exception exception)
             {
-                string text = "采集过程中出现异常，异常原因：" + exception.Message;
-                MessageBox.Show(text);
+                MessageBox.Show("采集过程中出现异常，异常原因：" + exception.Message);
                 return null;
             }
             finally
@@ -442,8 +439,7 @@ namespace WindowsFormsApplication1
             }
             catch (Exception exception)
             {
-                string text = "采集过程中出现异常，异常原因：" + exception.Message;
-                MessageBox.Show(text);
+                MessageBox.Show("采集过程中出现异常，异常原因：" + exception.Message);
                 return null;
             }
             finally
@@ -501,8 +497,7 @@ namespace WindowsFormsApplication1
                 int currentY = e.Y + this.Location.Y - mouseY;
                 int changeX = originX + currentX;
                 int changeY = originY + currentY;
-                Point p = new Point(changeX, changeY);
-                this.Location = p;
+                this.Location = new Point(changeX, changeY);
             }
         }
 

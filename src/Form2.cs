@@ -140,7 +140,7 @@ namespace WindowsFormsApplication1
 
             // Option 38 is INTERNET_OPTION_PROXY. With a zero handle, wininet applies it to the
             // whole process, which includes the embedded browser.
-            bool iReturn = InternetSetOption(IntPtr.Zero, 38, intptrStruct, Marshal.SizeOf(struct_IPI));
+            InternetSetOption(IntPtr.Zero, 38, intptrStruct, Marshal.SizeOf(struct_IPI));
             Marshal.FreeHGlobal(struct_IPI.proxy);
             Marshal.FreeHGlobal(struct_IPI.proxyBypass);
             Marshal.FreeCoTaskMem(intptrStruct);
@@ -486,8 +486,7 @@ namespace WindowsFormsApplication1
             if (string.IsNullOrEmpty(jsonData))
                 throw new ArgumentNullException("jsonData");
 
-            var result = JsonConvert.DeserializeObject<T>(jsonData);
-            return result;
+            return JsonConvert.DeserializeObject<T>(jsonData);
         }
 
         /// <summary>
@@ -497,8 +496,7 @@ namespace WindowsFormsApplication1
         /// <returns></returns>
         public static string GetJsonByObject(object objData)
         {
-            string result = JsonConvert.SerializeObject(objData);
-            return result;
+            return JsonConvert.SerializeObject(objData);
         }
 
         /// <summary>

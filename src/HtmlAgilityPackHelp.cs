@@ -49,13 +49,12 @@ namespace WindowsFormsApplication1
             readerResponse = new System.IO.StreamReader(streamResponse, encoding);
             char[] buffer = new char[2048];
             // Reads in 2048-character chunks until Read returns 0 at the end of the stream.
-            int content = readerResponse.Read(buffer, 0, 2048);
+            int content = readerResponse.Read(buffer, 0, buffer.Length);
             System.Text.StringBuilder fullSource = new System.Text.StringBuilder();
             while (content > 0)
             {
-                string nBuffer = new string(buffer, 0, content);
-                fullSource.Append(nBuffer);
-                content = readerResponse.Read(buffer, 0, 2048);
+                fullSource.Append(new string(buffer, 0, content));
+                content = readerResponse.Read(buffer, 0, buffer.Length);
             }
             response.Close();
             GC.Collect();
@@ -138,8 +137,7 @@ namespace WindowsFormsApplication1
         public static HtmlDocument LoadHtmlUrl(string urlPath)
         {
             HtmlWeb htmlWeb = new HtmlWeb();
-            HtmlDocument doc = htmlWeb.Load(urlPath);
-            return doc;
+            return htmlWeb.Load(urlPath);
         }
 
         /// <summary>
